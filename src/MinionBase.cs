@@ -77,7 +77,8 @@ public class MinionBase : MonoBehaviour
     {
         Worker,
         BigBen,
-        Bubka
+        Bubka,
+        Flower
     }
 
     public virtual void Activate()

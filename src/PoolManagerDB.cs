@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 /// <summary>
 /// Asset listing pooled prefabs by name; PrespawnAmmount counts only when PrespawnPoolItems is set.
