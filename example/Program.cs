@@ -40,7 +40,7 @@ public static class Program
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         var name = words.ElementAtOrDefault(1);
-        float x = 0, y = 0, seconds = 0;
+        float x = 0, y = 0;
         var numbers = words.Length == 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
             && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
         var target = words.Length == 4 && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
@@ -68,7 +68,7 @@ public static class Program
             case "key" when Enum.TryParse(name, out KeyCode key) && key != KeyCode.None:
                 Engine.Press(key);
                 break;
-            case "wait" when words.Length == 2 && float.TryParse(name, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds):
+            case "wait" when words.Length == 2 && float.TryParse(name, NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds):
                 Engine.Run(seconds);
                 return;
             case "show" when words.Length == 1:
