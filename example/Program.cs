@@ -48,22 +48,26 @@ public static class Program
         var button = Engine.Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Button>())
             .FirstOrDefault(b => b != null && (b.name == name || b.GetComponentsInChildren<Text>().Any(t => t.text == name)));
         var item = Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && g.name == name && g.GetComponent<IDragHandler>() != null);
+        Action input = null;
         switch (words.FirstOrDefault())
         {
             case "click" when button != null:
-                button.onClick.Invoke();
+                input = button.onClick.Invoke;
                 break;
             case "tap" when numbers && Camera.main != null:
                 Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(x, y));
                 Engine.PressMouseButton(0);
                 break;
             case "drag" when target && item != null && Camera.main != null:
-                var pointer = new PointerEventData();
-                Input.mousePosition = item.transform.position;
-                item.GetComponent<IBeginDragHandler>().OnBeginDrag(pointer);
-                Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(x, y));
-                item.GetComponent<IDragHandler>().OnDrag(pointer);
-                item.GetComponent<IEndDragHandler>().OnEndDrag(pointer);
+                input = () =>
+                {
+                    var pointer = new PointerEventData();
+                    Input.mousePosition = item.transform.position;
+                    item.GetComponent<IBeginDragHandler>().OnBeginDrag(pointer);
+                    Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(x, y));
+                    item.GetComponent<IDragHandler>().OnDrag(pointer);
+                    item.GetComponent<IEndDragHandler>().OnEndDrag(pointer);
+                };
                 break;
             case "key" when Enum.TryParse(name, out KeyCode key) && key != KeyCode.None:
                 Engine.Press(key);
@@ -81,7 +85,7 @@ public static class Program
                 Console.WriteLine(Usage);
                 return;
         }
-        Engine.Frame();
+        Engine.Frame(input);
     }
 
     private static void Show()

@@ -65,7 +65,7 @@ public class GameTests : GameTest
         Do("click GameInfoClose");
         Assert.Equal(1, Time.timeScale);
         var game = GameManager.Instance;
-        Do("click SettingsOpen", "click SettingsRestart", "wait 0.1");
+        Do("click SettingsOpen", "click SettingsRestart");
         Assert.NotSame(game, GameManager.Instance);
         Assert.Equal(1, Time.timeScale);
         Do("click SettingsOpen", "click SettingsMenu");
