@@ -41,10 +41,8 @@ public static class Program
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         var name = words.ElementAtOrDefault(1);
         float x = 0, y = 0;
-        var numbers = words.Length == 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
-            && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
-        var target = words.Length == 4 && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
-            && float.TryParse(words[3], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
+        var point = words.Length >= 3 && float.TryParse(words[^2], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+            && float.TryParse(words[^1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
         var button = Engine.Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Button>())
             .FirstOrDefault(b => b != null && (b.name == name || b.GetComponentsInChildren<Text>().Any(t => t.text == name)));
         var item = Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && g.name == name && g.GetComponent<IDragHandler>() != null);
@@ -54,11 +52,11 @@ public static class Program
             case "click" when button != null:
                 input = button.onClick.Invoke;
                 break;
-            case "tap" when numbers && Camera.main != null:
+            case "tap" when point && words.Length == 3 && Camera.main != null:
                 Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(x, y));
                 Engine.PressMouseButton(0);
                 break;
-            case "drag" when target && item != null && Camera.main != null:
+            case "drag" when point && words.Length == 4 && item != null && Camera.main != null:
                 input = () =>
                 {
                     var pointer = new PointerEventData();
