@@ -20,7 +20,7 @@ public class GameRaycaster : MonoBehaviour
 		// Casts from the cursor point with zero direction, so only colliders under that point on
 		// CastLayer hit.
 		Vector2 mRay = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-		RaycastHit2D rayHit = Physics2D.Raycast (mRay, Vector2.zero, (int) CastLayer);
+		RaycastHit2D rayHit = Physics2D.Raycast (mRay, Vector2.zero, Mathf.Infinity, CastLayer);
 		
 		if (rayHit.collider != null)
 		{

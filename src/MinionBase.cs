@@ -136,7 +136,7 @@ public class MinionBase : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    private void OnDestroy()
+    protected virtual void OnDestroy()
     {
         GameRaycaster.CastCollider -= GameRaycasterOnCastCollider;
     }

@@ -14,8 +14,7 @@ public class MinionWorker : MinionBase
     public override void Init()
     {
         base.Init();
-        // Removed in OnDestroy, which hides the base handler of the same name; only this
-        // subscription is removed there.
+        // Removed in OnDestroy, which also runs the base's removal.
         MinionsSpawner.SpawnFinish += MinionsSpawnerOnSpawnFinish;
     }
 
@@ -57,8 +56,14 @@ public class MinionWorker : MinionBase
     }
 
 
-    private void OnDestroy()
+    private void OnDisable()
     {
+        inJump = false;
+    }
+
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
         MinionsSpawner.SpawnFinish -= MinionsSpawnerOnSpawnFinish;
     }
 }

@@ -94,13 +94,14 @@ public class SFXManager : MonoBehaviour
 
     public void PlaySound(AudioClip clip, float soundVolume = 1f, float pitch = 1)
     {
-        // Pitch stays set on the shared source and affects later one-shots too.
+        // Pitch stays set on the shared source until the next PlaySound or PlayClick.
         SoundsAudioSource.pitch = pitch;
         SoundsAudioSource.PlayOneShot(clip, soundVolume);
     }
 
     public void PlayClick(float volume = 1f)
     {
+        SoundsAudioSource.pitch = 1;
         SoundsAudioSource.PlayOneShot(ClickAudioClip, volume);
     }
 
@@ -181,9 +182,9 @@ public class SFXManager : MonoBehaviour
         PlayerPrefs.Save();
     }
 
-    void FixedUpdate()
+    void Update()
     {
-        // Escape quits; key-down in FixedUpdate may be missed on frames with no physics step.
+        // Escape quits.
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             Application.Quit();

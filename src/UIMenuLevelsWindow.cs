@@ -53,8 +53,8 @@ public class UIMenuLevelsWindow : MonoBehaviour
         {
             var uiLevelItem = Instantiate(LevelItemPrefab);
             uiLevelItem.InitFrom(curLevelData);
-            // worldPositionStays is true, so the layout group of the panel must place the items.
-            uiLevelItem.transform.SetParent(LevelsPanel,true);
+            // worldPositionStays is false, so the items keep their local scale; the layout group of the panel places them.
+            uiLevelItem.transform.SetParent(LevelsPanel,false);
         }
     }
 

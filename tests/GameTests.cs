@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -48,6 +49,7 @@ public class GameTests : GameTest
         Assert.NotNull(Named("Level2(Clone)"));
         Do("wait 12", "click FinishMenu");
         Assert.Equal("MenuScene", Scene);
+        Assert.Null(typeof(GameRaycaster).GetField("CastCollider", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
     }
 
     [Fact]

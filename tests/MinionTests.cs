@@ -21,14 +21,21 @@ public class MinionTests : GameTest
     public void TapsMakeAWalkerJumpOnceAndRemoveHelpers()
     {
         Play(1);
-        Do("wait 3");
-        var walker = Object.FindObjectOfType<MinionWorker>().GetComponent<Rigidbody2D>();
+        Do("wait 8.3");
+        var worker = All<MinionWorker>().First(w => System.Math.Abs(w.transform.position.x - 3) < 0.5f);
+        var walker = worker.GetComponent<Rigidbody2D>();
         Tap(walker);
         Assert.Equal(5, walker.velocity.y, 1);
         Tap(walker);
         Assert.InRange(walker.velocity.y, 4, 5);
         Do("wait 1.2");
         Assert.Equal(0.5f, walker.transform.position.y, 3);
+        Tap(walker);
+        worker.Deatcivate();
+        worker.gameObject.SetActive(true);
+        Do("wait 1.2");
+        Tap(walker);
+        Assert.Equal(5, walker.velocity.y, 1);
         Do("drag BigBen -3 1", "drag Bubka -1 1", "wait 0.5");
         Tap(Object.FindObjectOfType<MinionBigBen>());
         Tap(Object.FindObjectOfType<MinionBubka>());

@@ -77,9 +77,18 @@ namespace UnityEngine
 
         public bool activeInHierarchy => _active && _inScene && !_destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
+        /// <summary>
+        /// Sends OnDisable to what stops being active.
+        /// </summary>
         public void SetActive(bool value)
         {
+            var wasActive = activeInHierarchy;
             _active = value;
+            if (wasActive && !value)
+            {
+                foreach (var behaviour in transform.Tree().Where(t => t == transform || t.gameObject._active).SelectMany(t => t.gameObject._components).OfType<MonoBehaviour>().Where(b => b._awoken))
+                    Engine.Send(behaviour, "OnDisable");
+            }
             Engine.Changed();
         }
 

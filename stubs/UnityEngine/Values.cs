@@ -89,6 +89,8 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public const float Infinity = float.PositiveInfinity;
+
         public static int Clamp(int value, int min, int max) => Math.Clamp(value, min, max);
     }
 
