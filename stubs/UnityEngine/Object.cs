@@ -82,13 +82,11 @@ namespace UnityEngine
         /// </summary>
         public void SetActive(bool value)
         {
-            var wasActive = activeInHierarchy;
+            var disabled = value ? new List<MonoBehaviour>() : transform.Tree().Where(t => t.gameObject.activeInHierarchy)
+                .SelectMany(t => t.gameObject._components).OfType<MonoBehaviour>().Where(b => b._awoken).ToList();
             _active = value;
-            if (wasActive && !value)
-            {
-                foreach (var behaviour in transform.Tree().Where(t => t == transform || t.gameObject._active).SelectMany(t => t.gameObject._components).OfType<MonoBehaviour>().Where(b => b._awoken))
-                    Engine.Send(behaviour, "OnDisable");
-            }
+            foreach (var behaviour in disabled)
+                Engine.Send(behaviour, "OnDisable");
             Engine.Changed();
         }
 
