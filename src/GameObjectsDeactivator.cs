@@ -10,7 +10,7 @@ public class GameObjectsDeactivator : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Flower minions go through Deatcivate so Deactivated listeners run; other minions are just
+	/// Flower minions go through Deactivate so Deactivated listeners run; other minions are just
 	/// hidden.
 	/// </summary>
 	private void OnTriggerEnter2D(Collider2D coll)
@@ -20,7 +20,7 @@ public class GameObjectsDeactivator : MonoBehaviour
 		if (minion != null)
 		{
 			if (minion.MType == MinionBase.MinionType.Flower)
-				minion.Deatcivate();
+				minion.Deactivate();
 			else
 				minion.gameObject.SetActive(false);
 		}

@@ -97,7 +97,7 @@ public class LevelFinishPoint : MonoBehaviour
             Debug.Log("minion:" + minion.name);
             MinionsFinishLevel++;
             
-            minion.Deatcivate();
+            minion.Deactivate();
         }
     }
 

@@ -14,7 +14,7 @@ public class MinionBase : MonoBehaviour
     public MinionType MType;
 
     /// <summary>
-    /// Raised by Deatcivate before the object is hidden, so listeners still see it active.
+    /// Raised by Deactivate before the object is hidden, so listeners still see it active.
     /// </summary>
     public delegate void MinionDeactivateHandler(MinionBase minion);
 
@@ -126,7 +126,7 @@ public class MinionBase : MonoBehaviour
         GameManager.Instance.PlayMoveSound(Sounds[0], 0.25f, 1.2f);
     }
     
-    public void Deatcivate()
+    public void Deactivate()
     {
         StopAllCoroutines();
         if (Deactivated != null)

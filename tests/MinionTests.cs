@@ -31,7 +31,7 @@ public class MinionTests : GameTest
         Do("wait 1.2");
         Assert.Equal(0.5f, walker.transform.position.y, 3);
         Tap(walker);
-        worker.Deatcivate();
+        worker.Deactivate();
         worker.gameObject.SetActive(true);
         Do("wait 1.2");
         Tap(walker);
