@@ -133,7 +133,7 @@ public class AccountManager : MonoBehaviour
 		{
 			levelsToSave.Levels.Add(new JsonLevelsData(gLevel.Id, gLevel.SpawnedMinionsAmmount, gLevel.StarsAmmount, gLevel.UiBlocks,  gLevel.ResourcesPath));
 		}
-		DataSaverAndLoader.SaveBinaryData(levelsToSave, path);
+		DataSaverAndLoader.SaveJsonData(levelsToSave, path);
 	}
 
 	/// <summary>
@@ -145,7 +145,7 @@ public class AccountManager : MonoBehaviour
 		string path = Application.persistentDataPath + "/levels.sav";
 		Debug.Log("path:" + path);
 		JsonLevelsDataContainer jsonLevels =
-			DataSaverAndLoader.LoadBinaryData<JsonLevelsDataContainer>(@path);
+			DataSaverAndLoader.LoadJsonData<JsonLevelsDataContainer>(@path);
 		
 		if (jsonLevels != null)
 		{

@@ -6,9 +6,9 @@ public static class DataSaverAndLoader
 {
 
 	/// <summary>
-	/// Writes plain JSON text despite the name; Truncate clears an existing file before the write.
+	/// Writes the data as JSON text; Truncate clears an existing file before the write.
 	/// </summary>
-	public static void SaveBinaryData<T> (T data, string path)
+	public static void SaveJsonData<T> (T data, string path)
 	{
 		Debug.Log("save path:" + path);
 		
@@ -35,7 +35,7 @@ public static class DataSaverAndLoader
 	/// <summary>
 	/// Returns default(T), null for classes, when the file is missing.
 	/// </summary>
-	public static T LoadBinaryData<T>(string path)
+	public static T LoadJsonData<T>(string path)
 	{
 		Debug.Log("load path:" + path);
 		T returnData;
