@@ -2,10 +2,10 @@ using UnityEngine;
 
 public class SFXManager : MonoBehaviour
 {
-    public delegate void SFXenabledHeader(bool val);
+    public delegate void SFXenabledHandler(bool val);
 
-    public static event SFXenabledHeader IsMusicEnabledChange;
-    public static event SFXenabledHeader IsSoundEnabledChange;
+    public static event SFXenabledHandler IsMusicEnabledChange;
+    public static event SFXenabledHandler IsSoundEnabledChange;
 
     public static SFXManager Instance;
 
@@ -19,16 +19,13 @@ public class SFXManager : MonoBehaviour
     {
     }
 
-    /// <summary>
-    /// Returns the mute flag, so true means music is muted, not enabled.
-    /// </summary>
-    public bool MusicEnabled
+    public bool MusicMuted
     {
         get { return MusicAudioSource.mute; }
         set { MusicAudioSource.mute = value; }
     }
 
-    public bool SoundEnabled
+    public bool SoundMuted
     {
         get { return SoundsAudioSource.mute; }
         set { SoundsAudioSource.mute = value; }
@@ -71,7 +68,7 @@ public class SFXManager : MonoBehaviour
         else
         {
 		    // With no saved key this assigns the source's own mute value back, changing nothing.
-		    SoundEnabled = SoundsAudioSource.mute;
+		    SoundMuted = SoundsAudioSource.mute;
 	    }
 
         if (PlayerPrefs.HasKey("MusicEnabled"))
@@ -88,7 +85,7 @@ public class SFXManager : MonoBehaviour
         }
         else
         {
-		    MusicEnabled = MusicAudioSource.mute;
+		    MusicMuted = MusicAudioSource.mute;
 	    }
     }
 

@@ -55,7 +55,7 @@ public class MenuTests : GameTest
     public void SoundSettingsMuteRaiseTheirEventsAndAreReadBackOnTheNextStart()
     {
         bool? music = null, sounds = null;
-        SFXManager.SFXenabledHeader onMusic = value => music = value, onSounds = value => sounds = value;
+        SFXManager.SFXenabledHandler onMusic = value => music = value, onSounds = value => sounds = value;
         SFXManager.IsMusicEnabledChange += onMusic;
         SFXManager.IsSoundEnabledChange += onSounds;
         SFXManager.Instance.ChangeMusicState();
