@@ -19,8 +19,8 @@ public class UIBlockItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
     void Start()
     {
         // Throws at start if the level has no block entry with this ChunkId.
-        var _blockInfo = AccountManager.Instance.GetSelectedLevel().UiBlocks.Find(x => x.Id.Equals(ChunkId));
-        ChunksMaxAmmount = _blockInfo.Ammount;
+        var blockInfo = AccountManager.Instance.GetSelectedLevel().UiBlocks.Find(x => x.Id.Equals(ChunkId));
+        ChunksMaxAmmount = blockInfo.Ammount;
         // Holds the remaining count, counting down from the level's allowance.
         _chunksUsedAmmount = ChunksMaxAmmount;
         AmmountText.text = _chunksUsedAmmount.ToString();        
@@ -48,20 +48,20 @@ public class UIBlockItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
     {
         if (_chunksUsedAmmount > 0)
         {
-            var freeChuck = PoolManager.Instance.GetFreePoolItem<Transform>(ChunkId);
-            if (freeChuck != null)
+            var freeChunk = PoolManager.Instance.GetFreePoolItem<Transform>(ChunkId);
+            if (freeChunk != null)
             {
-                Debug.Log("freeChuck:" + freeChuck.name);
+                Debug.Log("freeChunk:" + freeChunk.name);
 
                 Vector3 newSpawnPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 // z is reset so the block sits on the 2D play plane, not at the camera depth.
                 newSpawnPos.z = 0;
                 
-                freeChuck.transform.position = newSpawnPos;
-                freeChuck.gameObject.SetActive(true);
+                freeChunk.transform.position = newSpawnPos;
+                freeChunk.gameObject.SetActive(true);
 
                 // Pooled items that are minions start their own behaviour here.
-                var baseMinion = freeChuck.GetComponent<MinionBase>();
+                var baseMinion = freeChunk.GetComponent<MinionBase>();
                 if (baseMinion != null)
                 {
                     baseMinion.Activate();
