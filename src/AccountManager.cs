@@ -145,7 +145,7 @@ public class AccountManager : MonoBehaviour
 		string path = Application.persistentDataPath + "/levels.sav";
 		Debug.Log("path:" + path);
 		JsonLevelsDataContainer jsonLevels =
-			DataSaverAndLoader.LoadJsonData<JsonLevelsDataContainer>(@path);
+			DataSaverAndLoader.LoadJsonData<JsonLevelsDataContainer>(path);
 		
 		if (jsonLevels != null)
 		{

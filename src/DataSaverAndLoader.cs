@@ -38,10 +38,9 @@ public static class DataSaverAndLoader
 	public static T LoadJsonData<T>(string path)
 	{
 		Debug.Log("load path:" + path);
-		T returnData;
-		returnData = default(T);
+		T returnData = default(T);
 		
-		if (File.Exists(@path))
+		if (File.Exists(path))
 		{
 			using (FileStream fStream = new FileStream(path, FileMode.Open))
 			using (StreamReader reader = new StreamReader(fStream))

@@ -28,9 +28,7 @@ public class GameManager : MonoBehaviour
     {
         _cameraController = FindObjectOfType<CameraController>();
 
-        GameObject gameLevel =
-            Instantiate(AccountManager.Instance.GetSelectedLevel().LevelObject, Vector3.zero, Quaternion.identity) as
-                GameObject;
+        Instantiate(AccountManager.Instance.GetSelectedLevel().LevelObject, Vector3.zero, Quaternion.identity);
 
         MinionsSpawner.SpawnFinish += MinionsSpawnerOnSpawnFinish;
 

@@ -42,7 +42,7 @@ public class PoolManager : MonoBehaviour {
 				{
 					for (int i = 0; i < poolDbItem.PrespawnAmmount ; i++)
 					{
-						var createdObject		= Instantiate(poolDbItem.PoolGameObject, _poolItemsParent.position, Quaternion.identity) as GameObject;
+						var createdObject		= Instantiate(poolDbItem.PoolGameObject, _poolItemsParent.position, Quaternion.identity);
 						
 						if (createdObject)
 						{
@@ -94,7 +94,7 @@ public class PoolManager : MonoBehaviour {
 
 			if (poolDbItem != null)
 			{
-				GameObject createdObj	= Instantiate(poolDbItem.PoolGameObject, _poolItemsParent.position, Quaternion.identity) as GameObject;
+				GameObject createdObj	= Instantiate(poolDbItem.PoolGameObject, _poolItemsParent.position, Quaternion.identity);
 
 				if (createdObj)
 				{
@@ -143,7 +143,7 @@ public class PoolManager : MonoBehaviour {
 			if (poolDbItem != null)
 			{
 				Debug.Log("poolDbItem.PoolGameObject:" + poolDbItem.PoolGameObject);
-				GameObject createdObj			= Instantiate(poolDbItem.PoolGameObject, _poolItemsParent.position, Quaternion.identity) as GameObject;
+				GameObject createdObj			= Instantiate(poolDbItem.PoolGameObject, _poolItemsParent.position, Quaternion.identity);
 				if (createdObj == null)
 				{
 					Debug.Log("freePoolItem == null");
@@ -164,9 +164,6 @@ public class PoolManager : MonoBehaviour {
 			return default(T);
 
 		
-		T returnPoolItem		= freePoolItem.GetComponent<T>();
-
-		
-		return returnPoolItem;
+		return freePoolItem.GetComponent<T>();
 	}
 }
