@@ -9,7 +9,7 @@ using UnityEngine;
 public class MinionBase : MonoBehaviour
 {
     /// <summary>
-    /// Chosen per prefab; nothing in the shown code reads it.
+    /// Chosen per prefab; the finish point counts only Flower minions.
     /// </summary>
     public MinionType MType;
 

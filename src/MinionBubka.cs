@@ -28,7 +28,7 @@ public class MinionBubka : MinionBase
         {
             if (_grounded)
             {
-                // Wider radius than the 0.2 ground check in the base, so the object is found even
+                // Wider radius than the 0.1 ground check in the base, so the object is found even
                 // at the edge of contact.
                 Collider2D groundObject = Physics2D.OverlapCircle(GroundCheckTransform.position, 0.2f, GroundLayer);
                 if (groundObject != null)

@@ -53,7 +53,7 @@ public class UIFinishLevelWindow : MonoBehaviour
     private void LevelFinishPointOnLevelIsFinished(LevelFinishPoint finishPoint)
     {
         LevelRating = finishPoint.GetCalculatedRating();
-        // Shows the enum name of the rating, for example "Three!!".
+        // Shows the enum name of the rating, for example "Excellent!!".
         LevelRatingText.text = String.Format("{0}!!", LevelRating);
         var curLevelData = AccountManager.Instance.GetSelectedLevel();
         // Stores the rating only when it beats the saved star count, so replays never lower it.
